@@ -36,4 +36,12 @@ public class CarSelectScript : MonoBehaviour {
     {
 	
 	}
+    public void CarSwitch()
+    {
+        Bus1.SetActive(false);
+        Bus2.SetActive(false);
+        Bus3.SetActive(false);
+        Bus4.SetActive(false);
+        Start();
+    }
 }
