@@ -57,6 +57,13 @@ public class GameTests
         Wait(1.1f);
     }
 
+    static void BuyEachProduct()
+    {
+        Click("BuyCoins");
+        Click("Buy3");
+        Click("Buy4");
+    }
+
     static void Press(KeyCode key)
     {
         Engine.Key = key;
@@ -177,9 +184,7 @@ public class GameTests
     public void In_app_purchases_unpaid_change_nothing()
     {
         Load("BusSelectionScene");
-        Click("BuyCoins");
-        Click("Buy3");
-        Click("Buy4");
+        BuyEachProduct();
         Assert.Equal(new[] { "SelectedBus" }, Engine.Prefs.Keys);
         Assert.Equal("0", Text("Cash"));
     }
@@ -189,12 +194,7 @@ public class GameTests
     {
         Load("BusSelectionScene");
         AndroidInAppPurchases.AnswerPaidForTests = true;
-        var log = Log(() =>
-        {
-            Click("BuyCoins");
-            Click("Buy3");
-            Click("Buy4");
-        });
+        var log = Log(BuyEachProduct);
         Assert.Equal(25000, PlayerPrefs.GetInt("PlayerCash"));
         Assert.Equal("25000", Text("Cash"));
         Assert.Equal(1, PlayerPrefs.GetInt("Bus3_Unlocked"));
