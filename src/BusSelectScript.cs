@@ -30,6 +30,7 @@ public class BusSelectScript : MonoBehaviour
         {
             Bus4.SetActive(true);
             OriginalTires.SetActive(false);
+            Bus4Tires.SetActive(true);
         }
 	}
 	

@@ -168,6 +168,7 @@ public class GameTests
     {
         Load("BusSelectionScene");
         Click("Back");
+        Wait(0.5f);
         Assert.Equal(0, Application.loadedLevel);
         Visit("BusSelectionScene");
         Press(KeyCode.Escape);
@@ -223,6 +224,7 @@ public class GameTests
         Engine.Frame();
         Assert.True(Shown("Bus4"));
         Assert.False(Shown("OriginalTires"));
+        Assert.True(Shown("Bus4Tires"));
     }
 
     [Fact]
