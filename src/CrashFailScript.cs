@@ -8,34 +8,34 @@ public class CrashFailScript : MonoBehaviour {
 	{
         GameObject.Find("CrashFailSound").audio.Play();
         PlayerPrefs.SetInt("ChartBoastPart", 1);
-        int num = PlayerPrefs.GetInt("Ads");
-        if (num == 0)
+        int nextAd = PlayerPrefs.GetInt("Ads");
+        if (nextAd == 0)
         {
             PelderixAdSdk.MelrovikAds.getInterestitial("GamePlay");
             print("Admob Interstitial");
-            num = num + 1;
-            PlayerPrefs.SetInt("Ads", num);
+            nextAd = nextAd + 1;
+            PlayerPrefs.SetInt("Ads", nextAd);
         }
-        else if (num == 1)
+        else if (nextAd == 1)
         {
             PelderixAdSdk.MelrovikAds.getInterestitial("GamePlay1");
             print("CB Interstitial");
-            num = num + 1;
-            PlayerPrefs.SetInt("Ads", num);
+            nextAd = nextAd + 1;
+            PlayerPrefs.SetInt("Ads", nextAd);
         }
-        else if (num == 2)
+        else if (nextAd == 2)
         {
             PelderixAdSdk.MelrovikAds.getInterestitial("GamePlay2");
             print("HZ Interstitial");
-            num = num + 1;
-            PlayerPrefs.SetInt("Ads", num);
+            nextAd = nextAd + 1;
+            PlayerPrefs.SetInt("Ads", nextAd);
         }
-        else if (num == 3)
+        else if (nextAd == 3)
         {
             PelderixAdSdk.MelrovikAds.getInterestitial("GamePlay3");
             print("CB Interstitial");
-            num = 0;
-            PlayerPrefs.SetInt("Ads", num);
+            nextAd = 0;
+            PlayerPrefs.SetInt("Ads", nextAd);
         }
 
 	GP_Controls.SetActive(false);
